@@ -167,9 +167,9 @@ namespace BaltieProject.Tests
 		[Fact]
 		public void AMissingMusicFileIsShownInTheDialogAndNoDancerMoves()
 		{
+			Assert.True(runs.WithoutMusic.Ended);
 			Assert.Contains(runs.WithoutMusic.Lines, line => line.StartsWith("error ") && line.Contains("music.wav"));
 			Assert.Equal(4, runs.WithoutMusic.Starting("baltie ").Count);
-			Assert.True(runs.WithoutMusic.Ended);
 		}
 	}
 }
